@@ -40,6 +40,8 @@ namespace PURP_SupportSoft
         private void btnOpen_Click(object sender, EventArgs e)
         {
             Common.g_SystemInfo.nPort = (int)nudPort.Value;
+            //ポート名は閉じてから変える
+            Common.g_Comm.PortClose();
             Common.g_Comm.PortNo = Common.g_SystemInfo.nPort;
             Common.g_Comm.PortOpen();
         }
@@ -55,7 +57,7 @@ namespace PURP_SupportSoft
             string strRecive;
 
             Common.g_Comm.StartSendAndDoEvent(txtCommand.Text + "\r\n", (int)nudLength.Value, out strRecive);
-            txtReply.Text = strRecive;
+            txtReply.Text = strRecive.TrimEnd('\r', '\n');
             lblErrNo.Text = Common.g_Comm.ErrNo.ToString();
         }
 
