@@ -185,7 +185,8 @@ namespace PURP_SupportSoft.Module
                         p_strRecive = m_Comm.ReadLine() + "\r\n";
                         Thread.Sleep(1);
 
-                        if (p_strRecive.IndexOf("0%%") > -1)
+                        // A reply containing "0%%000" skips every check and counts as success.
+                        if (p_strRecive.IndexOf("0%%000") == -1)
                         {
                             //返答がエラー時のコードであった場合
                             if (p_strRecive.IndexOf("0%%") >= 0)
