@@ -107,13 +107,21 @@ namespace PURP_SupportSoft.Tests
         }
 
         [Fact]
-        public void StartSend_NoReplyGivesMinus2ClosedPortGivesMinus1()
+        public void StartSend_NoReplyOrBusyPortGivesMinus2ClosedPortGivesMinus1()
         {
             string strRecive;
 
             m_Comm.Timeout = 300;
             Assert.False(m_Comm.StartSend("ABC123\r\n", 8, out strRecive));
             Assert.Equal(-2, m_Comm.ErrNo);
+
+            // 別の送信が 30 秒を超えてポートを使っている間は、送らずに -2
+            m_Comm.Timeout = 31000;
+            Task task = Task.Run(() => { string strTmp; m_Comm.StartSend("ABC123\r\n", 8, out strTmp); });
+            Thread.Sleep(500);
+            Assert.False(m_Comm.StartSend("ABC123\r\n", 8, out strRecive));
+            Assert.Equal(-2, m_Comm.ErrNo);
+            task.Wait();
 
             m_Comm.PortClose();
             Assert.False(m_Comm.StartSend("ABC123\r\n", 8, out strRecive));

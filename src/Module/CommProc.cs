@@ -50,10 +50,10 @@ namespace PURP_SupportSoft.Module
         }
 
         /// <summary>
-        /// Signalled means no exchange is in progress; senders Reset it while they use the port and
-        /// Set it when done, and DataRecive only reads while it is signalled.
+        /// Signalled means no exchange is in progress; a successful wait takes the signal, so only
+        /// one sender or DataRecive uses the port at a time and Sets it again when done.
         /// </summary>
-        ManualResetEvent m_evEnableSend = new ManualResetEvent( true );
+        AutoResetEvent m_evEnableSend = new AutoResetEvent( true );
 
         public int Timeout
         {
@@ -165,8 +165,8 @@ namespace PURP_SupportSoft.Module
 
             if (m_Comm.IsOpen) 
             {
-                // Waits at most 30 s for another exchange to finish; on timeout the method returns
-                // true with an empty reply and ErrNo unchanged.
+                // Waits at most 30 s for another exchange to finish; on timeout nothing is sent and
+                // ErrNo is -2.
                 bool bTmp = m_evEnableSend.WaitOne( 30000, false );
                 if (bTmp)
                 {
@@ -195,7 +195,7 @@ namespace PURP_SupportSoft.Module
                                 // receives only the error code part.
                                 p_strRecive = p_strRecive.Substring(p_strRecive.LastIndexOf("0%%"));
                                 // ErrNo codes: -1 port closed, -2 exception such as a read
-                                // timeout, -3 error reply or bad reply.
+                                // timeout, or the port stayed busy, -3 error reply or bad reply.
                                 ErrNo = -3;
                                 bRtn = false;
                             }
@@ -225,6 +225,11 @@ namespace PURP_SupportSoft.Module
                     // Set again on every path after the wait succeeded, including exceptions, so
                     // later exchanges are not blocked.
                     m_evEnableSend.Set();
+                }
+                else
+                {
+                    bRtn = false;
+                    ErrNo = -2;
                 }
             }
             else
@@ -310,6 +315,11 @@ namespace PURP_SupportSoft.Module
                     }
                     m_evEnableSend.Set();
                 }
+                else
+                {
+                    bRtn = false;
+                    ErrNo = -2;
+                }
             }
             else
             {
@@ -325,8 +335,8 @@ namespace PURP_SupportSoft.Module
         {
             int nLen;
 
-            // Reads only while no exchange is running, so it does not consume reply bytes that
-            // StartSend is waiting for.
+            // Reads only while no exchange is running and holds the event meanwhile, so it does not
+            // consume reply bytes that StartSend is waiting for.
             if (m_evEnableSend.WaitOne(0, false))
             {
                 SerialPort sp = (SerialPort)sender;
@@ -353,6 +363,7 @@ namespace PURP_SupportSoft.Module
                         m_strErrTmpData = "";
                     }
                 }
+                m_evEnableSend.Set();
             }
         }
 

@@ -393,12 +393,12 @@ namespace PURP_SupportSoft.Module
                 }
                 else if (each is MenuStrip)//メニューのテキスト取得
                 {
-                    foreach (ToolStripMenuItem m in ((MenuStrip)each).Items)
+                    foreach (ToolStripItem m in ((MenuStrip)each).Items)
                     {
                         m.Text = GetTextFromTag(m.Tag, m.Text);
 
                         //コンテキストメニューは再帰的に探索する
-                        InitControlMenu(m.DropDownItems);
+                        if (m is ToolStripMenuItem) InitControlMenu(((ToolStripMenuItem)m).DropDownItems);
                     }
                 }
                 else if (each is ToolStrip)//ボタン表示

@@ -41,7 +41,7 @@ namespace PURP_SupportSoft.Module
 
         //USER32.DLL
         [DllImport("user32.dll")]
-        public static extern bool WinHelp(IntPtr hWndMain, string lpszHelp, int uCommand, long dwData);
+        public static extern bool WinHelp(IntPtr hWndMain, string lpszHelp, int uCommand, IntPtr dwData);
 
         [DllImport("USER32.DLL", CharSet = CharSet.Auto)]
         public static extern int ShowWindow(IntPtr hWnd, int nCmdShow);
