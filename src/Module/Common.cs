@@ -16,9 +16,6 @@ namespace PURP_SupportSoft.Module
     {
         // 定  数
         public static string   D_DEVICE_LIST_FILE   =    "cbvl.lst";
-        /// <summary>
-        /// Written as given; its meaning is not explained here.
-        /// </summary>
         public static string   D_KIND_NAME          =    "RP-C1";
         public static string   D_INI_FILE           =    "PURP.ini";
         public static int      D_COMM_TIME_OUT      =    5000;
@@ -450,8 +447,7 @@ namespace PURP_SupportSoft.Module
                     {
                         InitControlMenu(item.DropDownItems);
                     }
-                    if(item !=null)
-                        item.Text = GetTextFromTag(item.Tag, item.Text);
+                    item.Text = GetTextFromTag(item.Tag, item.Text);
                 }
             }
         }
@@ -473,14 +469,12 @@ namespace PURP_SupportSoft.Module
         }
 
         /// <summary>
-        /// Shows the message with only an OK button and always returns 0 cast to DialogResult,
-        /// whatever the user clicked.
+        /// Shows the message with only an OK button and always returns DialogResult.None.
         /// </summary>
         public static DialogResult DispMessage( int p_nMsgNo )
         {
-            int nResult = 0;
             MessageBox.Show(GetResourceStr(p_nMsgNo), Application.ProductName);
-            return (DialogResult)nResult;
+            return DialogResult.None;
         }
 
         public static DialogResult DispMessage( int p_nMsgNo, MessageBoxButtons p_Button )
