@@ -167,10 +167,8 @@ namespace PURP_SupportSoft.Module
             {
                 // Waits at most 30 s for another exchange to finish; on timeout nothing is sent and
                 // ErrNo is -2.
-                bool bTmp = m_evEnableSend.WaitOne( 30000, false );
-                if (bTmp)
+                if (m_evEnableSend.WaitOne( 30000, false ))
                 {
-                    m_evEnableSend.Reset();
                     ErrNo = 0;
                     try
                     {
@@ -251,7 +249,6 @@ namespace PURP_SupportSoft.Module
                 //同時送信防止
                 if (m_evEnableSend.WaitOne(30000, false))
                 {
-                    m_evEnableSend.Reset();
                     ErrNo = 0;
                     try
                     {
